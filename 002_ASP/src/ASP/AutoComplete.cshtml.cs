@@ -5,6 +5,7 @@ namespace ASP {
     using System.Web.Configuration;
     using System.Web.Http;
     using System.Web.Mvc;
+    using System.Web.Mvc.Html;
     using System.Web.Mvc.Ajax;
     using System.Web.Routing;
     using System.Web.Security;

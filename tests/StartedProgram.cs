@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace BRARENEX.Web.Tests
+{
+    /// <summary>
+    /// The program started as the README starts it, on a free port; stopped by its process id.
+    /// </summary>
+    public sealed class StartedProgram : IDisposable
+    {
+        public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+
+        private readonly Process process;
+
+        public HttpClient Client { get; }
+
+        public StartedProgram()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var info = new ProcessStartInfo("bash", "start") { WorkingDirectory = Root, UseShellExecute = false };
+            info.EnvironmentVariables["PORT"] = port.ToString();
+            process = Process.Start(info);
+            Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + port + "/"), Timeout = TimeSpan.FromMinutes(2) };
+
+            // Until the FastCGI server answers, nginx refuses the connection or answers 502.
+            var deadline = DateTime.UtcNow.AddMinutes(2);
+            while (true)
+            {
+                try
+                {
+                    if (Client.GetAsync("ExgMailbox/MailboxDashboard?mailboxId=1").Result.StatusCode != HttpStatusCode.BadGateway)
+                        return;
+                }
+                catch (AggregateException) when (DateTime.UtcNow < deadline)
+                {
+                }
+                if (DateTime.UtcNow > deadline)
+                    throw new TimeoutException("The program did not answer.");
+                Thread.Sleep(500);
+            }
+        }
+
+        public string Get(string path)
+        {
+            var response = Client.GetAsync(path).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        public void Dispose()
+        {
+            Process.Start("kill", process.Id.ToString()).WaitForExit();
+            process.WaitForExit();
+        }
+    }
+
+    [CollectionDefinition("program")]
+    public class ProgramCollection : ICollectionFixture<StartedProgram>
+    {
+    }
+}
