@@ -1,4 +1,7 @@
+using System.Diagnostics;
+using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace BRARENEX.Web.Tests
@@ -35,12 +38,29 @@ namespace BRARENEX.Web.Tests
         }
 
         [Fact]
-        public void Office365MailboxHasNoDatabaseRowNorAutoReplyTab()
+        public void PageTitleIsTheDashboardsTitle()
+        {
+            Assert.Contains("<title>Mailbox Dashboard</title>", Dashboard(1));
+        }
+
+        [Fact]
+        public void OnPremisesBreadcrumbsLinkOrganizationsAndMailboxes()
+        {
+            string page = Dashboard(1);
+            Assert.Contains("<li><a href=\"/Organizations/index\" class=\"right-pan font\">Organizations</a></li>", page);
+            Assert.Contains("<li><a href=\"/ExgMailbox/index?organizationId=10\" class=\"right-pan font\">Mailboxes</a></li>", page);
+            Assert.DoesNotContain("Office365", page);
+        }
+
+        [Fact]
+        public void Office365MailboxHasNoDatabaseRowNorAutoReplyAndOffice365Breadcrumbs()
         {
             string page = Dashboard(2);
             Assert.Contains("Bruno Costa", page);
             Assert.DoesNotContain("colspan=", page);
-            Assert.DoesNotContain("#OutOfOffice", page);
+            Assert.DoesNotContain("OutOfOffice", page);
+            Assert.Contains("<li><a href=\"/Office365Organization/index\" class=\"right-pan font\">Office 365 Customers</a></li>", page);
+            Assert.Contains("<li><a href=\"/Office365User/index?organizationId=20&organizationName=Fabrikam%20Online\" class=\"right-pan font\">Users</a></li>", page);
         }
 
         [Fact]
@@ -57,6 +77,36 @@ namespace BRARENEX.Web.Tests
         public void UnknownMailboxIsNotFound()
         {
             Assert.Equal(HttpStatusCode.NotFound, program.Client.GetAsync("ExgMailbox/MailboxDashboard?mailboxId=99").Result.StatusCode);
+        }
+    
+        [Fact]
+        public void WithOnlySignatureAndArchiveTabsTheSignatureTabAndPaneAreActive()
+        {
+            // The project laid out again in a temporary folder, all but Web.config as links, to start
+            // the program with other tab settings.
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "002_ASP"));
+            string src = Path.Combine(StartedProgram.Root, "002_ASP", "src");
+            Process.Start("cp", $"-rs \"{src}\" \"{root}/002_ASP/\"").WaitForExit();
+            Process.Start("cp", $"-rs \"{StartedProgram.Root}/stubs\" \"{StartedProgram.Root}/start\" \"{root}/\"").WaitForExit();
+            string config = Path.Combine(root, "002_ASP", "src", "Web.config");
+            File.Delete(config);
+            File.WriteAllText(config, Regex.Replace(File.ReadAllText(Path.Combine(src, "Web.config")),
+                "key=\"(Show(?!EmailSignature|ArchiveMailboxSettings)\\w+Tab)\" value=\"true\"", "key=\"$1\" value=\"false\""));
+            try
+            {
+                string page;
+                using (var program = new StartedProgram(root))
+                    page = program.Get("ExgMailbox/MailboxDashboard?mailboxId=1");
+                Assert.Matches("<li class=\"active\">\\s*<a data-toggle=\"tab\" href=\"#MailboxSignature\"", page);
+                Assert.Contains("<div id=\"MailboxSignature\" class=\"tab-pane active\">", page);
+                Assert.Contains("<div id=\"ArchiveMailbox\" class=\"tab-pane\">", page);
+                Assert.DoesNotContain("id=\"GeneralProperties\"", page);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
     }
 }

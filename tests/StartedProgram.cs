@@ -20,14 +20,19 @@ namespace BRARENEX.Web.Tests
 
         public HttpClient Client { get; }
 
-        public StartedProgram()
+        public StartedProgram() : this(Root)
+        {
+        }
+
+        /// <param name="root">A folder laid out as the project: start, 002_ASP/src and stubs.</param>
+        internal StartedProgram(string root)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            var info = new ProcessStartInfo("bash", "start") { WorkingDirectory = Root, UseShellExecute = false };
+            var info = new ProcessStartInfo("bash", "start") { WorkingDirectory = root, UseShellExecute = false };
             info.EnvironmentVariables["PORT"] = port.ToString();
             process = Process.Start(info);
             Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + port + "/"), Timeout = TimeSpan.FromMinutes(2) };

@@ -22,7 +22,7 @@ namespace ASP
 
             Model.Title = T("mailbox-dashboard", "MailboxDashboard");
             // A non-empty MSOL id selects the Office 365 breadcrumb trail; the same check later
-            // hides the database row and the auto-reply tab.
+            // hides the database row and the auto-reply tab and pane.
             if (!string.IsNullOrEmpty(details.OrganizationMSOLId))
             {
                 Model.BredCrums = new List<string>
@@ -307,8 +307,7 @@ namespace ASP
                 WriteTab(tabClass, "Forwarding", false, T("edit-mailboxsettings", "Forwarding"));
                 tabClass = "";
             }
-            // Auto-reply requires no MSOL id for the tab, but the matching pane below checks only
-            // showAutoReply, so with an MSOL id the pane is written without a tab.
+            // Auto-reply requires no MSOL id, for the tab as for its pane below.
             if (string.IsNullOrEmpty(details.OrganizationMSOLId) && showAutoReply)
             {
                 WriteTab(tabClass, "OutOfOffice", false, T("edit-mailboxsettings", "AutoReply"));
@@ -337,10 +336,8 @@ namespace ASP
 
             if (showGeneralProperties)
             {
-                // Pane order differs from tab order, so the pane marked active is the first shown
-                // pane in this sequence, which can differ from the first tab marked active. For
-                // example, with only signature and archive enabled, the signature tab is active
-                // but the archive pane is shown.
+                // Panes are written in the order of the tabs, so the pane marked active (the first
+                // one written) is always the active tab's.
                 WritePane("GeneralProperties", paneClass, Url.Action("EditUserMailboxGeneralProperties", "ExgMailbox", new { mailboxId = Model.MailboxId }), "genralasyndiv");
                 paneClass = InactivePaneClass;
             }
@@ -349,30 +346,19 @@ namespace ASP
                 WritePane("SAdvancedProperties123456", paneClass, Url.Action("EditUserMailboxAdvancedProperties", "ExgMailbox", new { Model.MailboxId }), null);
                 paneClass = InactivePaneClass;
             }
+            if (showEmailSignature)
+            {
+                WritePane("MailboxSignature", TakePaneClass(ref paneClass), WidgetUrl("EmailSignature"), null);
+            }
             if (showMailboxDetails)
             {
                 WritePane("PEmailAddress123456", paneClass, Url.Action("EditUserMailboxEmailAddresses", "ExgMailbox", new { mailboxId = Model.MailboxId }), null);
                 WritePane("Membership", InactivePaneClass, Url.Action("EditUserMailboxMemberShip", "ExgMailbox", new { Model.MailboxId }), null);
                 paneClass = InactivePaneClass;
             }
-            if (showArchive)
-            {
-                WritePane("ArchiveMailbox", paneClass, Url.Action("ArchvieMbxSettingsWidget", "ExgMailbox", new { mailboxId = Model.MailboxId }), null);
-                paneClass = InactivePaneClass;
-            }
             if (showSendOnBehalf)
             {
                 WritePane("SendOnBehalf", paneClass, Url.Action("UserMailboxSendOnBehalf", "ExgMailbox", new { mailboxId = Model.MailboxId }), null);
-                paneClass = InactivePaneClass;
-            }
-            if (showForwarding)
-            {
-                WritePane("Forwarding", paneClass, WidgetUrl("UserMailboxEmailForwarding"), null);
-                paneClass = InactivePaneClass;
-            }
-            if (showAutoReply)
-            {
-                WritePane("OutOfOffice", paneClass, WidgetUrl("GetMailboxAutoReplySettings"), null);
                 paneClass = InactivePaneClass;
             }
             if (showFullAccess)
@@ -392,10 +378,25 @@ namespace ASP
             }
             if (showRejectedSenders)
             {
-                // From here on the active class is handed out through TakePaneClass, so any of
-                // these panes becomes active only if no earlier pane took it, and otherwise gets
-                // the fade class instead of the plain inactive one.
+                // Panes that take the active class through TakePaneClass become active only if no
+                // earlier pane took it, and otherwise get the fade class instead of the plain
+                // inactive one.
                 WritePane("RejectedSenders", TakePaneClass(ref paneClass), WidgetUrl("UserMailboxRejectedSenders"), null);
+            }
+            if (showForwarding)
+            {
+                WritePane("Forwarding", paneClass, WidgetUrl("UserMailboxEmailForwarding"), null);
+                paneClass = InactivePaneClass;
+            }
+            if (string.IsNullOrEmpty(details.OrganizationMSOLId) && showAutoReply)
+            {
+                WritePane("OutOfOffice", paneClass, WidgetUrl("GetMailboxAutoReplySettings"), null);
+                paneClass = InactivePaneClass;
+            }
+            if (showArchive)
+            {
+                WritePane("ArchiveMailbox", paneClass, Url.Action("ArchvieMbxSettingsWidget", "ExgMailbox", new { mailboxId = Model.MailboxId }), null);
+                paneClass = InactivePaneClass;
             }
             if (showPst)
             {
@@ -403,10 +404,6 @@ namespace ASP
                 // The import pane always fades in, since export has already claimed the active
                 // class if it was free.
                 WritePane("MailboxImportPst", FadePaneClass, WidgetUrl("CreateExchangePstImportRequest"), null);
-            }
-            if (showEmailSignature)
-            {
-                WritePane("MailboxSignature", TakePaneClass(ref paneClass), WidgetUrl("EmailSignature"), null);
             }
             if (showAccountExpiry)
             {
