@@ -21,6 +21,19 @@ namespace BRARENEX.Web.Tests
         }
 
         [Fact]
+        public void ScriptFindsATextBoxUnderADottedPrefixAndKeepsTheSourcesParameters()
+        {
+            string page;
+            using (var program = StartedProgram.WithChangedFile("002_ASP/src/Views/AutoCompleteExample/Index.cshtml",
+                view => view.Replace("\"AutoComplete\", new { source = Url.Action(\"MailboxNames\") }",
+                    "\"AutoComplete\", \"Owner.MailboxName\", new { source = Url.Action(\"MailboxNames\", new { organizationId = 10, type = \"user\" }) }")))
+                page = program.Get("AutoCompleteExample/Index");
+            Assert.Contains("id=\"Owner_MailboxName\" name=\"Owner.MailboxName\"", page);
+            Assert.Contains("$('#Owner_MailboxName.auto-complete').autocomplete(", page);
+            Assert.Contains("source: \"/AutoCompleteExample/MailboxNames?organizationId=10&type=user\",", page);
+        }
+
+        [Fact]
         public void SourceAnswersTheNamesThatContainTheTermInAnyCase()
         {
             Assert.Equal("[\"Chen Liang\"]", program.Get("AutoCompleteExample/MailboxNames?term=LIANG"));

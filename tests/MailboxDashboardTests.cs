@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -82,31 +80,14 @@ namespace BRARENEX.Web.Tests
         [Fact]
         public void WithOnlySignatureAndArchiveTabsTheSignatureTabAndPaneAreActive()
         {
-            // The project laid out again in a temporary folder, all but Web.config as links, to start
-            // the program with other tab settings.
-            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(root, "002_ASP"));
-            string src = Path.Combine(StartedProgram.Root, "002_ASP", "src");
-            Process.Start("cp", $"-rs \"{src}\" \"{root}/002_ASP/\"").WaitForExit();
-            Process.Start("cp", $"-rs \"{StartedProgram.Root}/stubs\" \"{StartedProgram.Root}/start\" \"{root}/\"").WaitForExit();
-            string config = Path.Combine(root, "002_ASP", "src", "Web.config");
-            File.Delete(config);
-            File.WriteAllText(config, Regex.Replace(File.ReadAllText(Path.Combine(src, "Web.config")),
-                "key=\"(Show(?!EmailSignature|ArchiveMailboxSettings)\\w+Tab)\" value=\"true\"", "key=\"$1\" value=\"false\""));
-            try
-            {
-                string page;
-                using (var program = new StartedProgram(root))
-                    page = program.Get("ExgMailbox/MailboxDashboard?mailboxId=1");
-                Assert.Matches("<li class=\"active\">\\s*<a data-toggle=\"tab\" href=\"#MailboxSignature\"", page);
-                Assert.Contains("<div id=\"MailboxSignature\" class=\"tab-pane active\">", page);
-                Assert.Contains("<div id=\"ArchiveMailbox\" class=\"tab-pane\">", page);
-                Assert.DoesNotContain("id=\"GeneralProperties\"", page);
-            }
-            finally
-            {
-                Directory.Delete(root, true);
-            }
+            string page;
+            using (var program = StartedProgram.WithChangedFile("002_ASP/src/Web.config", config => Regex.Replace(config,
+                "key=\"(Show(?!EmailSignature|ArchiveMailboxSettings)\\w+Tab)\" value=\"true\"", "key=\"$1\" value=\"false\"")))
+                page = program.Get("ExgMailbox/MailboxDashboard?mailboxId=1");
+            Assert.Matches("<li class=\"active\">\\s*<a data-toggle=\"tab\" href=\"#MailboxSignature\"", page);
+            Assert.Contains("<div id=\"MailboxSignature\" class=\"tab-pane active\">", page);
+            Assert.Contains("<div id=\"ArchiveMailbox\" class=\"tab-pane\">", page);
+            Assert.DoesNotContain("id=\"GeneralProperties\"", page);
         }
     }
 }

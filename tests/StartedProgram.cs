@@ -17,6 +17,7 @@ namespace BRARENEX.Web.Tests
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 
         private readonly Process process;
+        private string copy;
 
         public HttpClient Client { get; }
 
@@ -55,6 +56,30 @@ namespace BRARENEX.Web.Tests
             }
         }
 
+        /// <summary>
+        /// The program started from the project laid out again in a temporary folder, all but one
+        /// changed file as links.
+        /// </summary>
+        /// <param name="file">The file to change, from the project's folder.</param>
+        public static StartedProgram WithChangedFile(string file, Func<string, string> change)
+        {
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "002_ASP"));
+            Process.Start("cp", $"-rs \"{Root}/002_ASP/src\" \"{root}/002_ASP/\"").WaitForExit();
+            Process.Start("cp", $"-rs \"{Root}/stubs\" \"{Root}/start\" \"{root}/\"").WaitForExit();
+            File.Delete(Path.Combine(root, file));
+            File.WriteAllText(Path.Combine(root, file), change(File.ReadAllText(Path.Combine(Root, file))));
+            try
+            {
+                return new StartedProgram(root) { copy = root };
+            }
+            catch
+            {
+                Directory.Delete(root, true);
+                throw;
+            }
+        }
+
         public string Get(string path)
         {
             var response = Client.GetAsync(path).Result;
@@ -66,6 +91,8 @@ namespace BRARENEX.Web.Tests
         {
             Process.Start("kill", process.Id.ToString()).WaitForExit();
             process.WaitForExit();
+            if (copy != null)
+                Directory.Delete(copy, true);
         }
     }
 

@@ -49,9 +49,9 @@ namespace ASP {
 
 #line 3 "..\..\Views\Shared\EditorTemplates\AutoComplete.cshtml"
  
-    // The field prefix is used as the element id in the script selector, so it only matches when
-    // the generated id equals the prefix with no dots or brackets replaced.
-    string modelName = ViewData.TemplateInfo.HtmlFieldPrefix;
+    // The id generated from the field prefix (dots and brackets turned into underscores), as the
+    // text box gets it, is the element id in the script selector.
+    string modelName = ViewData.TemplateInfo.GetFullHtmlFieldId("");
  
 
 #line default
@@ -75,9 +75,8 @@ WriteLiteral("\r\n\r\n<script>\r\n    $(function () {\r\n        $(\'#");
 WriteLiteral(".auto-complete\').autocomplete({\r\n            source: \"");
             
             #line 10 "..\..\Views\Shared\EditorTemplates\AutoComplete.cshtml"
-               // Written unencoded by Write? No: Write HTML-encodes it, so quotes in the address
-               // appear as entities inside the JavaScript string.
-               Write(source);
+               // Encoded for a JavaScript string, not for HTML: the script does not decode entities.
+               Write(Html.Raw(HttpUtility.JavaScriptStringEncode(source)));
 
 #line default
 #line hidden
