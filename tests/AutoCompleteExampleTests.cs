@@ -24,7 +24,7 @@ namespace BRARENEX.Web.Tests
         public void ScriptFindsATextBoxUnderADottedPrefixAndKeepsTheSourcesParameters()
         {
             string page;
-            using (var program = StartedProgram.WithChangedFile("002_ASP/src/Views/AutoCompleteExample/Index.cshtml",
+            using (var program = StartedProgram.WithChangedFile("src/Views/AutoCompleteExample/Index.cshtml",
                 view => view.Replace("\"AutoComplete\", new { source = Url.Action(\"MailboxNames\") }",
                     "\"AutoComplete\", \"Owner.MailboxName\", new { source = Url.Action(\"MailboxNames\", new { organizationId = 10, type = \"user\" }) }")))
                 page = program.Get("AutoCompleteExample/Index");

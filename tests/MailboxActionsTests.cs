@@ -45,7 +45,7 @@ namespace BRARENEX.Web.Tests
         public void RemovingThePhotoShowsThePlaceholder()
         {
             string placeholder = Convert.ToBase64String(File.ReadAllBytes(
-                Path.Combine(StartedProgram.Root, "002_ASP", "src", "Content", "blank-photo.png")));
+                Path.Combine(StartedProgram.Root, "src", "Content", "blank-photo.png")));
             Assert.DoesNotContain(placeholder, program.Get("ExgMailbox/MailboxDashboard?mailboxId=4"));
 
             var answer = Post("ExgMailbox/RemoveUserPhoto", new Dictionary<string, string> { { "mailboxId", "4" } });

@@ -81,7 +81,7 @@ namespace BRARENEX.Web.Tests
         public void WithOnlySignatureAndArchiveTabsTheSignatureTabAndPaneAreActive()
         {
             string page;
-            using (var program = StartedProgram.WithChangedFile("002_ASP/src/Web.config", config => Regex.Replace(config,
+            using (var program = StartedProgram.WithChangedFile("src/Web.config", config => Regex.Replace(config,
                 "key=\"(Show(?!EmailSignature|ArchiveMailboxSettings)\\w+Tab)\" value=\"true\"", "key=\"$1\" value=\"false\"")))
                 page = program.Get("ExgMailbox/MailboxDashboard?mailboxId=1");
             Assert.Matches("<li class=\"active\">\\s*<a data-toggle=\"tab\" href=\"#MailboxSignature\"", page);

@@ -25,7 +25,7 @@ namespace BRARENEX.Web.Tests
         {
         }
 
-        /// <param name="root">A folder laid out as the project: start, 002_ASP/src and stubs.</param>
+        /// <param name="root">A folder laid out as the project: start, src and stubs.</param>
         internal StartedProgram(string root)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -64,9 +64,8 @@ namespace BRARENEX.Web.Tests
         public static StartedProgram WithChangedFile(string file, Func<string, string> change)
         {
             string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(root, "002_ASP"));
-            Process.Start("cp", $"-rs \"{Root}/002_ASP/src\" \"{root}/002_ASP/\"").WaitForExit();
-            Process.Start("cp", $"-rs \"{Root}/stubs\" \"{Root}/start\" \"{root}/\"").WaitForExit();
+            Directory.CreateDirectory(root);
+            Process.Start("cp", $"-rs \"{Root}/src\" \"{Root}/stubs\" \"{Root}/start\" \"{root}/\"").WaitForExit();
             File.Delete(Path.Combine(root, file));
             File.WriteAllText(Path.Combine(root, file), change(File.ReadAllText(Path.Combine(Root, file))));
             try
